@@ -26,6 +26,10 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
 
     protected void Page_Load(object sender, System.EventArgs e)
     {
+        if (this.Session["AdminUserName"] == null)
+        {
+            Response.Redirect("~/AdminLogin.aspx", true);
+        }
         // Created on every request. The flag tells the presenter whether this is the first load or
         // a postback.
         this._BDP = new BannerDetailsPresenter(this, new DataAccess("DBServer", "DBCredential"), !IsPostBack);
