@@ -30,7 +30,7 @@
         <br />
         <br />
         <asp:GridView ID="GrdBanner" runat="server" CssClass="Gridview " Width="80%" AutoGenerateColumns="false"
-            PageSize="10" AllowPaging="true">
+            PageSize="10" AllowPaging="true" OnPageIndexChanging="GrdBanner_PageIndexChanging">
             <Columns>
                 <asp:TemplateField HeaderText="Delete" ItemStyle-Width="2%" ItemStyle-HorizontalAlign="Center">
                     <ItemTemplate>

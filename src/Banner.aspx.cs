@@ -247,6 +247,21 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
         return;
     }
 
+    /// <summary>
+    /// Shows the grid's new page, refilled from the list the admin is in: the category's in
+    /// category mode, the page's otherwise.
+    /// </summary>
+    protected void GrdBanner_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    {
+        GrdBanner.PageIndex = e.NewPageIndex;
+        if (ddlCategory.Enabled == true)
+        {
+            FillOrderGridByProductIDGrid();
+            return;
+        }
+        FillOrderdGrid();
+    }
+
     private void FillOrderGridByProductIDGrid()
     {
         DataTable dt = AdObjComm.GetBannerMasterbyProduct(WebsitePageMasterId, ProductId);

@@ -3,6 +3,34 @@ using Xunit;
 
 public class BannerMasterTests
 {
+    const string NoRecords = "Sorry..!! No Records Found..!!";
+
+    static Browser Open(int pageId, int productId = 0)
+    {
+        var browser = Browser.SignedIn();
+        browser.Choose("ddlPageType", pageId);
+        if (productId != 0)
+        {
+            browser.Choose("ddlCategory", productId);
+        }
+        return browser;
+    }
+
+    /// <summary>
+    /// A new page; when inCategory, also a category of it for the test's banners, beside a banner of
+    /// the page outside that category, which the category's list must leave out.
+    /// </summary>
+    static (int Page, int? Category) NewList(bool inCategory)
+    {
+        int page = Db.Page();
+        if (!inCategory)
+        {
+            return (page, null);
+        }
+        Db.Banner(page, null, 0);
+        return (page, Db.Category(page, "Only"));
+    }
+
     // Sign-in and first load
 
     [Fact]
@@ -26,5 +54,66 @@ public class BannerMasterTests
         Assert.True(at > 0);
         Assert.Equal(second + ":" + name + " b", pages[at + 1]);
         Assert.True(browser.List("ddlCategory").Disabled);
+    }
+
+    // Browsing
+
+    [Fact]
+    public void PageModeListsBannersByDisplayOrder()
+    {
+        int page = Db.Page();
+        int third = Db.Banner(page, null, 3), first = Db.Banner(page, null, 1), second = Db.Banner(page, null, 2, active: false);
+        var browser = Open(page);
+        Assert.Equal(new[] { first, second, third }, browser.Rows());
+        Assert.Equal(new[] { second, third }, browser.Rows("btnup"));
+        Assert.Equal(new[] { first, second }, browser.Rows("btndown"));
+        Assert.Contains("src=\"banner1.jpg\"", browser.Html);
+        Assert.Equal(new[] { true, false, true }, System.Text.RegularExpressions.Regex.Matches(browser.Html, "\\$ckAct\" disabled=\"disabled\"( checked)?").Select(m => m.Groups[1].Success));
+        Assert.True(browser.List("ddlCategory").Disabled);
+    }
+
+    [Fact]
+    public void PageWithoutBannersShowsNoRecords()
+    {
+        var browser = Open(Db.Page());
+        Assert.Contains(NoRecords, browser.Html);
+        Assert.DoesNotContain("GrdBanner", browser.Html);
+    }
+
+    [Fact]
+    public void CategoryModeFillsCategoriesThenListsTheChosenOne()
+    {
+        int page = Db.Page();
+        Db.Banner(page, null, 1);
+        int shoes = Db.Category(page, "Shoes"), hats = Db.Category(page, "Hats");
+        int shoe2 = Db.Banner(page, shoes, 2), shoe1 = Db.Banner(page, shoes, 1);
+        Db.Banner(page, hats, 3);
+        var browser = Open(page);
+        var categories = browser.List("ddlCategory");
+        Assert.Equal(new[] { "0:-Select-", hats + ":Hats", shoes + ":Shoes" }, categories.Options);
+        Assert.False(categories.Disabled);
+        Assert.DoesNotContain("GrdBanner", browser.Html);
+
+        browser.Choose("ddlCategory", shoes);
+        Assert.Equal(new[] { shoe1, shoe2 }, browser.Rows());
+        Assert.Equal(new[] { shoe2 }, browser.Rows("btnup"));
+
+        browser.Choose("ddlCategory", 0);
+        Assert.Contains(NoRecords, browser.Html);
+        Assert.DoesNotContain("GrdBanner", browser.Html);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void PagerShowsTheEleventhBannerOnPageTwo(bool inCategory)
+    {
+        var (page, category) = NewList(inCategory);
+        var banners = Enumerable.Range(1, 11).Select(order => Db.Banner(page, category, order)).ToList();
+        var browser = Open(page, category ?? 0);
+        Assert.Equal(banners.Take(10), browser.Rows());
+
+        browser.Post(Browser.Content + "GrdBanner", "__EVENTARGUMENT", "Page$2");
+        Assert.Equal(new[] { banners[10] }, browser.Rows());
     }
 }
