@@ -116,4 +116,48 @@ public class BannerMasterTests
         browser.Post(Browser.Content + "GrdBanner", "__EVENTARGUMENT", "Page$2");
         Assert.Equal(new[] { banners[10] }, browser.Rows());
     }
+
+    // Deleting and moving
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void DeleteRemovesTheBannerAndShowsTheListAgain(bool inCategory)
+    {
+        var (page, category) = NewList(inCategory);
+        int first = Db.Banner(page, category, 1), second = Db.Banner(page, category, 2), third = Db.Banner(page, category, 3);
+        var browser = Open(page, category ?? 0);
+
+        browser.Click("imgbtn1", second);
+        Assert.Equal(0, Db.Scalar("SELECT count(*) FROM BannerMaster WHERE BannerID = $1", second));
+        Assert.Equal(new[] { first, third }, browser.Rows());
+    }
+
+    [Fact]
+    public void UpAndDownSwapWithTheNeighbourInPageMode()
+    {
+        int page = Db.Page();
+        int a = Db.Banner(page, null, 1), b = Db.Banner(page, null, 2), c = Db.Banner(page, null, 3);
+        var browser = Open(page);
+
+        browser.Click("btnup", c, "Up");
+        Assert.Equal(new[] { a, c, b }, browser.Rows());
+        browser.Click("btndown", a, "Down");
+        Assert.Equal(new[] { c, a, b }, browser.Rows());
+        Assert.Equal(new[] { a, b }, browser.Rows("btnup"));
+        Assert.Equal(new[] { c, a }, browser.Rows("btndown"));
+    }
+
+    [Fact]
+    public void MoveInCategoryModeLeavesOtherCategoryAsItWas()
+    {
+        int page = Db.Page();
+        int mine = Db.Category(page, "Mine"), other = Db.Category(page, "Other");
+        int a1 = Db.Banner(page, mine, 1), b1 = Db.Banner(page, other, 2), a2 = Db.Banner(page, mine, 3), b2 = Db.Banner(page, other, 4);
+        var browser = Open(page, mine);
+
+        browser.Click("btnup", a2, "Up");
+        Assert.Equal(new[] { a2, a1 }, browser.Rows());
+        Assert.Equal(new[] { 2, 4 }, new[] { b1, b2 }.Select(id => Db.Scalar("SELECT DisplayOrder FROM BannerMaster WHERE BannerID = $1", id)));
+    }
 }
