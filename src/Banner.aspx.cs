@@ -78,6 +78,8 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
         }
         else
         {
+            // Emptied, so that ProductId reads -1 on a page without categories.
+            ddlCategory.Items.Clear();
             DataTable dt = AdObjComm.GetBannerMaster(WebsitePageMasterId);
             if (dt.Rows.Count > 0)
             {

@@ -160,4 +160,27 @@ public class BannerMasterTests
         Assert.Equal(new[] { a2, a1 }, browser.Rows());
         Assert.Equal(new[] { 2, 4 }, new[] { b1, b2 }.Select(id => Db.Scalar("SELECT DisplayOrder FROM BannerMaster WHERE BannerID = $1", id)));
     }
+
+    // Leaving the list
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BannerImageOpensTheEditorForThatList(bool inCategory)
+    {
+        var (page, category) = NewList(inCategory);
+        int banner = Db.Banner(page, category, 1);
+        var browser = Open(page, category ?? 0);
+
+        var response = browser.Click("ImgBanner", banner);
+        Assert.Equal("/AddBanner.aspx?BannerID=" + banner + "&WebPageID=" + page + "&ProdID=" + (category ?? -1), response.Headers.Location.OriginalString);
+    }
+
+    [Fact]
+    public void ToolbarAddAndCancelLeaveTheList()
+    {
+        var browser = Browser.SignedIn();
+        Assert.Equal("/AddBanner.aspx?BannerID=0&WebPageID=0&ProdID=0", browser.Post("", "ctl00$btnAdd", "Add").Headers.Location.OriginalString);
+        Assert.Equal("/Admin/Default.aspx", browser.Post("", "ctl00$btnCancel", "Cancel").Headers.Location.OriginalString);
+    }
 }
