@@ -41,5 +41,5 @@ http {
 CONF
 nginx -c "$top/run/nginx.conf"
 # The first request waits while Mono compiles the pages.
-until curl -s -o /dev/null http://127.0.0.1:8080/AdminLogin.aspx; do sleep 1; done
+for try in $(seq 120); do curl -s -o /dev/null http://127.0.0.1:8080/AdminLogin.aspx && break; sleep 1; done
 echo "Banner Master: http://127.0.0.1:8080/AdminBannerMaster.aspx"
