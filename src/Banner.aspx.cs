@@ -537,7 +537,8 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
 
     public void ClearVariables()
     {
-        MVPClassLib.General.StateManager.RemoveState("dtBanner");
+        MVPClassLib.General.StateManager.RemoveState("dsBanner");
+        MVPClassLib.General.StateManager.RemoveState("dsBannerMaster");
 
         MVPClassLib.General.StateManager.RemoveState("dtPageMaster");
     }

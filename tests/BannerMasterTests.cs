@@ -170,7 +170,13 @@ public class BannerMasterTests
     {
         var (page, category) = NewList(inCategory);
         int banner = Db.Banner(page, category, 1);
-        var browser = Open(page, category ?? 0);
+        // Without categories, the list is reached from another page's category, which must not reach the link.
+        var (other, otherCategory) = NewList(true);
+        var browser = category == null ? Open(other, otherCategory.Value) : Open(page, category.Value);
+        if (category == null)
+        {
+            browser.Choose("ddlPageType", page);
+        }
 
         var response = browser.Click("ImgBanner", banner);
         Assert.Equal("/AddBanner.aspx?BannerID=" + banner + "&WebPageID=" + page + "&ProdID=" + (category ?? -1), response.Headers.Location.OriginalString);

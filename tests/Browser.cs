@@ -23,7 +23,8 @@ public class Browser
     /// <summary>Posts the page back as its control named target would; fields are name, value pairs.</summary>
     public HttpResponseMessage Post(string target, params string[] fields)
     {
-        var post = new Dictionary<string, string>(form);
+        // A browser leaves a disabled list out of the post.
+        var post = new Dictionary<string, string>(form.Where(field => !List(field.Key.Substring(Content.Length)).Disabled));
         foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
         {
             post[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
