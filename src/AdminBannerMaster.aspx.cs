@@ -139,13 +139,15 @@ public partial class Admin_Banner : System.Web.UI.Page
                   strInsert = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
 
                   string up = System.Configuration.ConfigurationManager.AppSettings["Connection.ConnectionString"];
-                  SqlConnection cn = new SqlConnection(up);
-                  cn.Open();
-                  SqlCommand cm = new SqlCommand("update BannerMastersss set Act=1 where BannerId=@BannerId", cn);
-                  cm.Parameters.AddWithValue("@BannerId", Convert.ToInt32(strInsert));
-                  cm.ExecuteNonQuery();
-                  cm.Dispose();
-                  cn.Close();
+                  using (SqlConnection cn = new SqlConnection(up))
+                  {
+                      cn.Open();
+                      SqlCommand cm = new SqlCommand("update BannerMaster set Act=1 where BannerId=@BannerId", cn);
+                      cm.Parameters.AddWithValue("@BannerId", Convert.ToInt32(strInsert));
+                      cm.ExecuteNonQuery();
+                      cm.Dispose();
+                      cn.Close();
+                  }
                   // After the write, the checked mark moves to the neighbouring row. This keeps
                   // the selection with the moved row inside this request.
                   if (flag == 2)
@@ -192,13 +194,15 @@ public partial class Admin_Banner : System.Web.UI.Page
           po = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
          re = ((Label)(grd.Rows[change - 1].FindControl("lbbannerid"))).Text;
          string upp = System.Configuration.ConfigurationManager.AppSettings["Connection.ConnectionString"];
-         SqlConnection cnn = new SqlConnection(upp);
-         cnn.Open();
-          SqlCommand cmm = new SqlCommand("update BannerMasterss set Act='0' where BannerId=@BannerId", cnn);
-          cmm.Parameters.AddWithValue("@BannerId", Convert.ToInt32(po));
-         cmm.ExecuteNonQuery();
-         cmm.Dispose();
-         cnn.Close();
+         using (SqlConnection cnn = new SqlConnection(upp))
+         {
+             cnn.Open();
+             SqlCommand cmm = new SqlCommand("update BannerMaster set Act='0' where BannerId=@BannerId", cnn);
+             cmm.Parameters.AddWithValue("@BannerId", Convert.ToInt32(re));
+             cmm.ExecuteNonQuery();
+             cmm.Dispose();
+             cnn.Close();
+         }
       
       }
       else
@@ -211,13 +215,15 @@ public partial class Admin_Banner : System.Web.UI.Page
           string po1 = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
           string re1 = ((Label)(grd.Rows[change + 1].FindControl("lbbannerid"))).Text;
             string down = System.Configuration.ConfigurationManager.AppSettings["Connection.ConnectionString"];
-         SqlConnection cnn = new SqlConnection(down);
-         cnn.Open();
-            SqlCommand cmm = new SqlCommand("update BannerMasterss set Act='0' where BannerId=@BannerId", cnn);
-            cmm.Parameters.AddWithValue("@BannerId", Convert.ToInt32(po1));
-         cmm.ExecuteNonQuery();
-            cmm.Dispose();
-            cnn.Close();
+         using (SqlConnection cnn = new SqlConnection(down))
+         {
+             cnn.Open();
+             SqlCommand cmm = new SqlCommand("update BannerMaster set Act='0' where BannerId=@BannerId", cnn);
+             cmm.Parameters.AddWithValue("@BannerId", Convert.ToInt32(re1));
+             cmm.ExecuteNonQuery();
+             cmm.Dispose();
+             cnn.Close();
+         }
       }
    
   
