@@ -138,7 +138,7 @@ public partial class Admin_Banner : System.Web.UI.Page
                //To Update the Record
                   strInsert = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
 
-                  string up = System.Configuration.ConfigurationManager.AppSettings["Connection.ConnectionString"];
+                  string up = ConfigurationManager.AppSettings["Connection.ConnectionString"];
                   using (SqlConnection cn = new SqlConnection(up))
                   {
                       cn.Open();
@@ -193,7 +193,7 @@ public partial class Admin_Banner : System.Web.UI.Page
       {
           po = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
          re = ((Label)(grd.Rows[change - 1].FindControl("lbbannerid"))).Text;
-         string upp = System.Configuration.ConfigurationManager.AppSettings["Connection.ConnectionString"];
+         string upp = ConfigurationManager.AppSettings["Connection.ConnectionString"];
          using (SqlConnection cnn = new SqlConnection(upp))
          {
              cnn.Open();
@@ -210,11 +210,11 @@ public partial class Admin_Banner : System.Web.UI.Page
           //To update the Record below and update the record in the middle
           ds = ClsBan.getbannerdetail("", "", "0");
          // pbout gets the total banner count as a string.
-         pbout=System.Convert.ToString(ds.Tables[0].Rows.Count);
+         pbout=Convert.ToString(ds.Tables[0].Rows.Count);
 
           string po1 = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
           string re1 = ((Label)(grd.Rows[change + 1].FindControl("lbbannerid"))).Text;
-            string down = System.Configuration.ConfigurationManager.AppSettings["Connection.ConnectionString"];
+            string down = ConfigurationManager.AppSettings["Connection.ConnectionString"];
          using (SqlConnection cnn = new SqlConnection(down))
          {
              cnn.Open();
@@ -386,7 +386,7 @@ public partial class Admin_Banner : System.Web.UI.Page
           {
               ClsBan = new Bind();
               btn = (Button)sender;
-              if (System.Convert.ToInt16(btn.CommandArgument) == -1)
+              if (Convert.ToInt16(btn.CommandArgument) == -1)
               {
                   changeIndex(2);
               }

@@ -437,14 +437,14 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
         {
             // The getter always refetches and overwrites the stored copy. The value saved through
             // the setter is therefore replaced on the next read.
-            MVPClassLib.General.StateManager.SaveState("dsBanner", AdObjComm.GetCategoryMaster(WebsitePageMasterId));
-          return MVPClassLib.General.StateManager.GetState<DataSet>("dsBanner");
+            StateManager.SaveState("dsBanner", AdObjComm.GetCategoryMaster(WebsitePageMasterId));
+          return StateManager.GetState<DataSet>("dsBanner");
           
 
         }
         set
         {
-            MVPClassLib.General.StateManager.SaveState("dsBanner", value);
+            StateManager.SaveState("dsBanner", value);
         }
     }
 
@@ -456,12 +456,12 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
 
             // Refetched on every read from the current category and page selections. Both
             // dropdowns must have a selected item here.
-            MVPClassLib.General.StateManager.SaveState("dsBannerMaster", AdObjComm.GetCategoryBanners(Util.String2Int(ddlCategory.SelectedItem.Value), Util.String2Int(ddlPageType.SelectedItem.Value)));
-            return MVPClassLib.General.StateManager.GetState<DataSet>("dsBannerMaster");
+            StateManager.SaveState("dsBannerMaster", AdObjComm.GetCategoryBanners(Util.String2Int(ddlCategory.SelectedItem.Value), Util.String2Int(ddlPageType.SelectedItem.Value)));
+            return StateManager.GetState<DataSet>("dsBannerMaster");
         }
         set
         {
-            MVPClassLib.General.StateManager.SaveState("dsBannerMaster", value);
+            StateManager.SaveState("dsBannerMaster", value);
         }
     }
 
@@ -471,15 +471,15 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
         {
             // Stores an empty table when nothing is saved, so binding the page dropdown never gets
             // null.
-            if (MVPClassLib.General.StateManager.Exist("dtPageMaster") == false)
+            if (StateManager.Exist("dtPageMaster") == false)
             {
-                MVPClassLib.General.StateManager.SaveState("dtPageMaster", new DataTable());
+                StateManager.SaveState("dtPageMaster", new DataTable());
             }
-            return MVPClassLib.General.StateManager.GetState<DataTable>("dtPageMaster");
+            return StateManager.GetState<DataTable>("dtPageMaster");
         }
         set
         {
-            MVPClassLib.General.StateManager.SaveState("dtPageMaster", value);
+            StateManager.SaveState("dtPageMaster", value);
         }
     }
 
@@ -537,10 +537,10 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
 
     public void ClearVariables()
     {
-        MVPClassLib.General.StateManager.RemoveState("dsBanner");
-        MVPClassLib.General.StateManager.RemoveState("dsBannerMaster");
+        StateManager.RemoveState("dsBanner");
+        StateManager.RemoveState("dsBannerMaster");
 
-        MVPClassLib.General.StateManager.RemoveState("dtPageMaster");
+        StateManager.RemoveState("dtPageMaster");
     }
 
 
@@ -557,7 +557,7 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
         get { return 0; }
     }
 
-    public MVPClassLib.General.Message errorMessage
+    public Message errorMessage
     {
         get
         {
@@ -581,7 +581,7 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
         }
         set
         {
-            MVPClassLib.General.CurrentUser.LoggedInUserId = value;
+            CurrentUser.LoggedInUserId = value;
         }
     }
     #endregion
