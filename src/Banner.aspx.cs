@@ -165,8 +165,8 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
 
 
             GridViewRow grdLastRow = GrdBanner.Rows[GrdBanner.Rows.Count - 1];
-            Button btnDown2 = (Button)grdLastRow.FindControl("btndown");
-            btnDown2.Visible = false;
+            Button btnDown = (Button)grdLastRow.FindControl("btndown");
+            btnDown.Visible = false;
         }
     }
 
@@ -177,12 +177,12 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
     {
 
 
-        DataView dsBannerMastertble = dsBannerMaster.Tables[0].DefaultView;
+        DataView dvBannerMaster = dsBannerMaster.Tables[0].DefaultView;
 
 
-        if (dsBannerMastertble.Count > 0)
+        if (dvBannerMaster.Count > 0)
         {
-            GrdBanner.DataSource = dsBannerMastertble;
+            GrdBanner.DataSource = dvBannerMaster;
             GrdBanner.DataBind();
             ShowUpDown();
             lblnorecord.Visible = false;
