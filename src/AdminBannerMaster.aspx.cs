@@ -80,7 +80,7 @@ public partial class Admin_Banner : System.Web.UI.Page
   #region "BindGridMethod()"
     public void GridBindMethod(DataSet ds)
     {
-        grd = (GridView)this.GrdBanner;
+        grd = this.GrdBanner;
 
        // To Bind values to the Grid
        
@@ -110,10 +110,10 @@ public partial class Admin_Banner : System.Web.UI.Page
       /// </summary>
       public  void changeIndex(Int16  flag)
       {
-         int count = 0, original, change;
+         int count = 0, change;
          //To Check whether the checkbox is checked or not
  
-         GridView grd = (GridView)GrdBanner;
+         GridView grd = GrdBanner;
          for (blk = 0; blk <grd.Rows.Count; blk++)
          {
              if (((CheckBox)(grd.Rows[blk].FindControl("CheckBox1"))).Checked)
@@ -122,7 +122,6 @@ public partial class Admin_Banner : System.Web.UI.Page
                change = blk;
                if (count == 1)
                {
-                  original=change;
                   if(change==0 && flag==2)
                   {
                       lblnorecord.Text = "Invalid Move";
@@ -185,13 +184,11 @@ public partial class Admin_Banner : System.Web.UI.Page
    public  void changeRecordCorrect(Int32 change,Int16 flag)
    {
       string re,pbout;
-      string po;
 
-         GridView grd= (GridView)GrdBanner;
+         GridView grd= GrdBanner;
          //To update the record upwards and update the Record in the middle
       if(flag ==2)
       {
-          po = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
          re = ((Label)(grd.Rows[change - 1].FindControl("lbbannerid"))).Text;
          string upp = ConfigurationManager.AppSettings["Connection.ConnectionString"];
          using (SqlConnection cnn = new SqlConnection(upp))
@@ -212,7 +209,6 @@ public partial class Admin_Banner : System.Web.UI.Page
          // pbout gets the total banner count as a string.
          pbout=Convert.ToString(ds.Tables[0].Rows.Count);
 
-          string po1 = ((Label)(grd.Rows[change].FindControl("lbbannerid"))).Text;
           string re1 = ((Label)(grd.Rows[change + 1].FindControl("lbbannerid"))).Text;
             string down = ConfigurationManager.AppSettings["Connection.ConnectionString"];
          using (SqlConnection cnn = new SqlConnection(down))
@@ -237,7 +233,7 @@ public partial class Admin_Banner : System.Web.UI.Page
 
           // The clicked ImageButton carries the banner id in its BannerID attribute, set by Eval
           // in the markup, and the update reads it from the sender.
-          string upNewBaner1 = ClassBannerInsertUpdate.UpdateImageBanner((ImageButton)sender);  
+          ClassBannerInsertUpdate.UpdateImageBanner((ImageButton)sender);  
   
          // After the update, the grid shows all banners again and both filters return to their
          // first item. This keeps the list and the dropdowns in agreement.
@@ -262,7 +258,7 @@ public partial class Admin_Banner : System.Web.UI.Page
       {
 
         
-          string DeleteBanner = ClassBannerInsertUpdate.DeleteBannerById((ImageButton)sender);
+          ClassBannerInsertUpdate.DeleteBannerById((ImageButton)sender);
          
          ClsBan = new Bind();
          ds = ClsBan.getbannerdetail("", "", "0");
@@ -381,7 +377,7 @@ public partial class Admin_Banner : System.Web.UI.Page
       public void ChangeOrder(Object sender, EventArgs e)
       {
           Button btn;
-          grd = (GridView)GrdBanner;
+          grd = GrdBanner;
           if (sender is Button)
           {
               ClsBan = new Bind();

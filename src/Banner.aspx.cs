@@ -50,8 +50,8 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
     {
         ddlPageType.DataSource = dtPageMaster;
         
-        ddlPageType.DataTextField = ("Page");
-        ddlPageType.DataValueField = ("WebsitePageMasterId");
+        ddlPageType.DataTextField = "Page";
+        ddlPageType.DataValueField = "WebsitePageMasterId";
         ddlPageType.DataBind();
     }
     protected void ddlPageType_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -323,12 +323,10 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
 
     public bool AddButtonClicked()
     {
-        bool flag = false;
         // All three IDs set to zero open the editor for a new banner. Response.Redirect(string)
         // ends the response, so the lines after it do not run on a normal request.
         Response.Redirect("AddBanner.aspx?BannerID=" + 0 + "&WebPageID=" + 0 + "&ProdID=" + 0);
-        flag = true;
-        return flag;
+        return true;
     }
     public bool EditButtonClicked()
     {
@@ -384,9 +382,9 @@ public class Admin_Banner : System.Web.UI.Page, IRequiresSessionState, IBannerDe
             if (ViewState["BannerID"] == null)
             {
                 // -1 stands for no banner loaded.
-                ViewState["BannerID"] = (-1);
+                ViewState["BannerID"] = -1;
             }
-            return ((int)(ViewState["BannerID"]));
+            return (int)ViewState["BannerID"];
         }
         set
         {
